@@ -1,0 +1,21 @@
+using UnityEngine;
+
+namespace Assets.Code.game.core {
+    public class ObjectSpawner : MonoBehaviour {
+
+        /// <summary>
+        /// Creates the copy with no rotation and renames it, since names such as "plank" are
+        /// matched elsewhere.
+        /// </summary>
+        public static GameObject InstantinateGameObject(GameObject template, Vector3 position, string name) {
+            GameObject cubeInstance = Instantiate(template, position, Quaternion.identity) as GameObject;
+            cubeInstance.name = name;
+            return cubeInstance;
+        }
+
+        public static void DestroyGameObject(GameObject go) {
+            Destroy(go);
+        }
+
+    }
+}
