@@ -2,6 +2,8 @@ using Assets.Code.game.core;
 using Assets.Code.util;
 using UnityEngine;
 
+public enum BG_DECORATION_TYPE { CLOUD_1, CLOUD_2, CLOUD_3, CLOUD_4, CLOUD_5, CLOUD_6 }
+
 /// <summary>
 /// Производит создание и удаление фоновых украшений.
 /// </summary>

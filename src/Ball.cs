@@ -232,7 +232,7 @@ public abstract class Ball
     {
         float force = BASE_FORCE + BoosterManager.getInstance().getTotalBooster(BOOSTER_TYPE.FORCE);
 
-        if (ControlsHelper.getInstance().Type == CONTROL_TYPE.ACCELEROMETR)
+        if (ControlsHelper.getInstance().Type == CONTROL_TYPE.ACCELEROMETER)
         {
             // Full force is reached at a tilt of 0.275 g; for example, 0.1375 gives half force.
             // The value is clamped to ±1.

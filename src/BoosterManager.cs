@@ -3,6 +3,8 @@ using System.Collections.Generic;
 using Assets.Code.game.core;
 using Assets.Code.util;
 
+public enum BOOSTER_TYPE { FORCE, GRAVITY, BOUNCE, TIME, SCALE, PENCIL_1, PENCIL_2, PENCIL_3, UNKNOWN }
+
 public class BoosterManager {
 	public const int BOOSTERS_NUM_START = 6;
 	public const int BOOSTERS_NUM_MAX = 8;

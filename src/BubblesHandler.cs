@@ -2,6 +2,8 @@ using Assets.Code.game.core;
 using UnityEngine;
 using System.Collections.Generic;
 
+public enum BUBBLES { BUBBLE_1 }
+
 /// <summary>
 /// Производит создание и удаление пузырьков на доске с бонусом.
 /// </summary>

@@ -1,6 +1,8 @@
 using UnityEngine;
 using System.Collections.Generic;
 
+public enum FONT { }
+
 /// <summary>
 /// Хранилище шрифтов.
 /// </summary>

@@ -2,6 +2,8 @@ using UnityEngine;
 using System.Collections.Generic;
 using Assets.Code.game.core;
 
+public enum GUI_STATE { MAIN, GAME, PAUSE, HELP }
+
 public class GUIMaster
 {
     private const float LINES_NUM = 8;

@@ -288,7 +288,7 @@ public class GameBuilder
     /// </summary>
     private void noteScore()
     {
-        achievements_helper.checkUnlock( "ACHIEVEMENT_ID_1" );
+        achievements_helper.checkUnlock( ACHIEVEMENTS.SCORE );
 
         tmp_top_place = TopScore.getInstance().scoreCanBeInTop( ball.Score.TotalScore );
 
@@ -319,12 +319,12 @@ public class GameBuilder
 
         addCurrency();
 
-        achievements_helper.checkUnlock( "ACHIEVEMENT_ID_2" );
+        achievements_helper.checkUnlock( ACHIEVEMENTS.PENCILS );
 
         // The flag passed is true only when the run got past the first stage.
         games_played.addGame( ball.Score.stage > 1 );
 
-        achievements_helper.checkUnlock( "ACHIEVEMENT_ID_3" );
+        achievements_helper.checkUnlock( ACHIEVEMENTS.GAMES );
 
         BoosterManager.getInstance().removeAllBoosters();
 
@@ -594,7 +594,7 @@ public class GameBuilder
                     Social.ReportScore( tmp_r, "LEADERBOARD_ID", (bool success) => {
                         if(success)
                         {
-                            achievements_helper.unlockAchievement( "ACHIEVEMENT_ID_4" );
+                            achievements_helper.unlockAchievement( ACHIEVEMENTS.SHARE );
                             ((PlayGamesPlatform)PlayGamesPlatform.Instance).ShowLeaderboardUI( "LEADERBOARD_ID" );
                         }
                     } );
@@ -670,9 +670,9 @@ public class GameBuilder
                         balls_selector.unlock();
                         if (!tmp.IsLocked)
                         {
-                            achievements_helper.checkUnlock( "ACHIEVEMENT_ID_5" );
-                            achievements_helper.checkUnlock( "ACHIEVEMENT_ID_6" );
-                            achievements_helper.checkUnlock( "ACHIEVEMENT_ID_7" );
+                            achievements_helper.checkUnlock( ACHIEVEMENTS.BALLS_5 );
+                            achievements_helper.checkUnlock( ACHIEVEMENTS.BALLS_7 );
+                            achievements_helper.checkUnlock( ACHIEVEMENTS.BALLS_9 );
 
                             initBall();
                         }

@@ -1,5 +1,7 @@
 using System.Collections.Generic;
 
+public enum LEVEL_TYPE { SINGLE_HOLE, HUGE_HOLE, SMALL_HOLE, SIDE_HOLE, SINGLE_PLANE, BOTH_SIDES_PLANES, DOUBLE_HOLE }
+
 /// <summary>
 /// Схема доступных типов планок-уровней.
 /// </summary>

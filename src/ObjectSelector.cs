@@ -106,7 +106,8 @@ public abstract class ObjectSelector<E> where E : struct
     {
         setPickedObject(current_selection_position);
 
-        notePick();
+        // A locked item falls back to the last pick, so only an unlocked one is noted.
+        if (!current().IsLocked) notePick();
     }
 
     public E getActiveObjectType()

@@ -3,6 +3,8 @@ using Assets.Code.util;
 using UnityEngine;
 using System.Collections.Generic;
 
+public enum PLANK_DECORATION_TYPE { GRASS, FLOWER, ROCK }
+
 /// <summary>
 /// Производит создание и удаление декораций на досках.
 /// </summary>

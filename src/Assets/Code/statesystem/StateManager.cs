@@ -3,6 +3,8 @@ using UnityEngine;
 
 namespace Assets.Code.statesystem
 {
+    public enum STATE { GAME }
+
     public class StateManager : MonoBehaviour
     {  
 	    private static StateManager INSTANCE;
