@@ -44,6 +44,42 @@ public static class Game {
         get { return GameObject.Find("GameEngine").GetComponent<GameCurrencyHelper>(); }
     }
 
+    public static GamesPlayedHelper games {
+        get { return GameObject.Find("GameEngine").GetComponent<GamesPlayedHelper>(); }
+    }
+
+    /// <summary>
+    /// A saved value as the next start reads it.
+    /// </summary>
+    public static int saved(string key) {
+        PlayerPrefs.open(prefs_file);
+        return PlayerPrefs.GetInt(key, -1);
+    }
+
+    /// <summary>
+    /// What the game printed while it ran the action.
+    /// </summary>
+    public static string output(Action action) {
+        TextWriter console = Console.Out;
+        StringWriter text = new StringWriter();
+        Console.SetOut(text);
+        try {
+            action();
+        } finally {
+            Console.SetOut(console);
+        }
+        return text.ToString();
+    }
+
+    /// <summary>
+    /// Runs frames until the run is lost, the ball then frozen.
+    /// </summary>
+    public static void wait_for_loss() {
+        for (int n = 0; n < 1800 && !ball.GetComponent<Rigidbody2D>().isKinematic; n++) {
+            Player.frames(1);
+        }
+    }
+
     /// <summary>
     /// Clicks the middle of the current menu's rect.
     /// </summary>

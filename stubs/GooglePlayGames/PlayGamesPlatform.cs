@@ -27,7 +27,7 @@ namespace GooglePlayGames {
 
         public bool signed_in;
         public Dictionary<string, List<long>> scores = new Dictionary<string, List<long>>();
-        public Dictionary<string, double> achievements = new Dictionary<string, double>();
+        public List<KeyValuePair<string, double>> reports = new List<KeyValuePair<string, double>>();
 
         public static void InitializeInstance(PlayGamesClientConfiguration configuration) {}
 
@@ -57,7 +57,7 @@ namespace GooglePlayGames {
 
         public void ReportProgress(string achievement, double progress, Action<bool> callback) {
             if (signed_in) {
-                achievements[achievement] = progress;
+                reports.Add(new KeyValuePair<string, double>(achievement, progress));
                 Console.WriteLine("[play games] achievement " + achievement + " " + progress + "%");
             }
             callback(signed_in);
