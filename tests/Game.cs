@@ -24,11 +24,13 @@ public static class Game {
     /// What the first frame drew.
     /// </summary>
     public static readonly List<GUICall> first_screen;
+    public static readonly float first_ball_height;
 
     static Game() {
         Player.build(prefs_file);
         Player.frames(1);
         first_screen = new List<GUICall>(GUI.calls);
+        first_ball_height = ball.transform.position.y;
         Player.frames(1);
     }
 

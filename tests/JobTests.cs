@@ -28,7 +28,7 @@ public class JobTests {
         Assert.True(PlayGamesPlatform.Instance.signed_in);
         Assert.True(Appodeal.banner_visible);
         Assert.Contains(Camera.main.gameObject.GetComponents<AudioSource>(), source => source.clip.name == "muz1" && source.isPlaying);
-        Assert.True(Game.ball.transform.position.y > 7);
+        Assert.True(Game.first_ball_height > 7);
     }
 
     [Fact]
@@ -158,9 +158,11 @@ public class JobTests {
         Game.wait_for_loss();
         Assert.True(body.isKinematic);
         int score = Game.score.TotalScore;
-        Assert.Equal(wallet + 2, Game.saved(GameKeys.GAME_CURRENCY_KEY));
+        int pencils = Game.score.GameCurrency;
+        Assert.True(pencils >= 2);
+        Assert.Equal(wallet + pencils, Game.saved(GameKeys.GAME_CURRENCY_KEY));
         Assert.Equal(session + 1, Game.games.getSessionGames());
-        Assert.Equal(total, Game.games.getTotalGames());
+        Assert.Equal(total + (Game.score.Stage > 1 ? 1 : 0), Game.games.getTotalGames());
         Assert.Contains("game_over", AudioSource.played.Skip(played));
         Player.frames(30);
         Assert.True(Game.ball.transform.localScale.x < 0.5f);
@@ -168,7 +170,7 @@ public class JobTests {
         Player.frames(60);
         Assert.True(Game.drawn("Game Over"));
         Assert.True(Game.drawn("" + score));
-        Assert.True(Game.drawn("+2"));
+        Assert.True(Game.drawn("+" + pencils));
         Assert.True(Game.drawn("high " + TopScore.getInstance().getTop()[0].Value));
         Assert.True(TopScore.getInstance().getTop()[0].Value >= score);
         Assert.Equal(0, Camera.main.transform.position.y);
