@@ -27,6 +27,7 @@ public static class Player {
         PlayerPrefs.open(prefs_file);
         registerAssets();
         Application.loadedLevelName = "GameScene";
+        Application.scene_builder = scene => createScene();
         createScene();
     }
 

@@ -591,11 +591,11 @@ public class GameBuilder
                 {
                     AudioHelper.getInstance().play( SOUND.BUTTON );
                     Debug.Log( "SHARE HIGHSCORE" );
-                    Social.ReportScore( tmp_r, "LEADERBOARD_ID", (bool success) => {
+                    Social.ReportScore( tmp_r, GameKeys.LEDEARBOARD_ID, (bool success) => {
                         if(success)
                         {
                             achievements_helper.unlockAchievement( ACHIEVEMENTS.SHARE );
-                            ((PlayGamesPlatform)PlayGamesPlatform.Instance).ShowLeaderboardUI( "LEADERBOARD_ID" );
+                            ((PlayGamesPlatform)PlayGamesPlatform.Instance).ShowLeaderboardUI( GameKeys.LEDEARBOARD_ID );
                         }
                     } );
                     
@@ -739,7 +739,7 @@ public class GameBuilder
                 Debug.Log( "TOP" );
                 try
                 {
-                    ((PlayGamesPlatform)PlayGamesPlatform.Instance).ShowLeaderboardUI( "LEADERBOARD_ID" );
+                    ((PlayGamesPlatform)PlayGamesPlatform.Instance).ShowLeaderboardUI( GameKeys.LEDEARBOARD_ID );
                 }
                 catch( Exception e )
                 {
