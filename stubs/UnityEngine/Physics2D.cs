@@ -37,7 +37,7 @@ namespace UnityEngine {
         }
 
         internal bool in_play {
-            get { return enabled && gameObject.activeInHierarchy && GameObject.scene.Contains(gameObject); }
+            get { return enabled && gameObject.activeInHierarchy; }
         }
     }
 
