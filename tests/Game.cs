@@ -27,6 +27,7 @@ public static class Game {
     public static readonly float first_ball_height;
 
     static Game() {
+        AppDomain.CurrentDomain.ProcessExit += (sender, e) => File.Delete(prefs_file);
         Player.build(prefs_file);
         Player.frames(1);
         first_screen = new List<GUICall>(GUI.calls);
