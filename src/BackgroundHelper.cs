@@ -133,10 +133,8 @@ public class BackgroundHelper
 
     public void restart()
     {
-        backgroundsStartPosition();
-        // Repositioning creates new decorations, then every decoration, new ones included, goes
-        // into storage.
         decorations.putAllInStorage();
+        backgroundsStartPosition();
     }
 
 }

@@ -98,6 +98,7 @@ public abstract class Ball
         go = GameObject.Find("ball");
         go.transform.position = new Vector3(0, MetaData.GAME_BORDERS.y, 0);
         rigidbody2d = go.GetComponent<Rigidbody2D>();
+        rigidbody2d.velocity = new Vector2(0, 0);
 
         // The ball is expected to have exactly two circle colliders, one trigger and one solid. If
         // either is missing, configureBall throws.

@@ -155,12 +155,12 @@ public class GameBuilder
     {
         destroyBoosters();
 
+        BoosterManager.getInstance().restart();
+
         tail.off();
         ball.restart();
         level.restart();
         tail.on();
-
-        BoosterManager.getInstance().restart();
 
 
         // Shows an interstitial only when the session game count is even, so every second finished

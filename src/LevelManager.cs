@@ -104,11 +104,10 @@ public class LevelManager
         current_lvl_builded = -1;
         last_lvl_destroyed = -1;
         total_translate = 0;
-        checkNewLevels();
-        background_helper.restart();
-
         BubblesHandler.getInstance().putAllInStorage();
         BubblesHandler.getInstance().resetLinks();
+        checkNewLevels();
+        background_helper.restart();
     }
 
     private void createBlockBorder()

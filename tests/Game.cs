@@ -77,7 +77,7 @@ public static class Game {
     /// <summary>
     /// Runs frames until the run is lost, the ball then frozen.
     /// </summary>
-    public static void wait_for_loss() {
+    public static void waitForLoss() {
         for (int n = 0; n < 1800 && !ball.GetComponent<Rigidbody2D>().isKinematic; n++) {
             Player.frames(1);
         }
@@ -100,19 +100,19 @@ public static class Game {
         return GUI.calls.Any(call => call.content == content && call.style.name == style);
     }
 
-    public static bool in_run {
+    public static bool inRun {
         get { return GUI.calls.Any(call => call.kind == "button" && call.style.name == "36"); }
     }
 
     /// <summary>
     /// Brings the game back to its main menu from any screen, a run ending as a loss.
     /// </summary>
-    public static void to_menu() {
+    public static void toMenu() {
         Player.frames(1);
         if (drawn("back")) {
             tap(2);
         }
-        if (in_run) {
+        if (inRun) {
             tap(3);
         }
         if (drawn("main menu")) {
@@ -121,15 +121,15 @@ public static class Game {
         Player.frames(90);
     }
 
-    public static void start_run() {
-        to_menu();
+    public static void startRun() {
+        toMenu();
         tap(17);
     }
 
     /// <summary>
     /// Puts the ball over the widest gap of the next row below it and lets it fall through.
     /// </summary>
-    public static void fall_through_row() {
+    public static void fallThroughRow() {
         float y = ball.transform.position.y;
         List<GameObject> planks = GameObject.scene.Where(go => go.name == "plank" && go.activeInHierarchy && go.transform.position.y < y - 0.5f).ToList();
         float row = planks.Max(go => go.transform.position.y);

@@ -1,7 +1,10 @@
 // One short test a job of ../shared/JOBS.md, through the game as the player runs it.
+using System.Collections.Generic;
 using System.Linq;
+using System.Reflection;
 using AppodealAds.Unity.Api;
 using Assets.Code.game.core;
+using Assets.Code.util;
 using GooglePlayGames;
 using UnityEngine;
 using Xunit;
@@ -33,11 +36,11 @@ public class JobTests {
 
     [Fact]
     public void j02_play_a_run_scores_the_rows_passed_and_scrolls_the_view() {
-        Game.start_run();
-        Assert.True(Game.in_run);
+        Game.startRun();
+        Assert.True(Game.inRun);
         Assert.DoesNotContain(GameObject.scene, go => go.name == "plank" && go.activeInHierarchy && go.transform.position.y == GameMetaData.STEP);
         int emitted = Game.ball.GetComponent<ParticleSystem>().emitted;
-        Game.fall_through_row();
+        Game.fallThroughRow();
         Assert.Equal(1, Game.score.TotalScore);
         Assert.Equal(2, Game.score.BonusMultiplier);
         Assert.Equal(1, Game.score.Stage);
@@ -53,17 +56,17 @@ public class JobTests {
         Assert.True(((Vector2)(tail_end - Game.ball.transform.position)).magnitude < 0.5f);
 
         for (int n = 0; n < 8; n++) {
-            Game.fall_through_row();
+            Game.fallThroughRow();
         }
         Assert.True(Game.score.TotalScore > 5);
         Assert.DoesNotContain(GameObject.scene, go => go.name == "plank" && go.activeInHierarchy && go.transform.position.y == 0);
         Assert.Contains(GameObject.scene, go => go.name == "plank" && go.activeInHierarchy && go.transform.position.y < Camera.main.transform.position.y - 10);
-        Game.to_menu();
+        Game.toMenu();
     }
 
     [Fact]
     public void j03_steer_with_the_arrows_a_touch_and_a_tilt() {
-        Game.to_menu();
+        Game.toMenu();
         Assert.True(push("hold RightArrow 5") > 0);
         Assert.True(push("hold LeftArrow 5") < 0);
         float full = push("tilt 0.275");
@@ -72,12 +75,12 @@ public class JobTests {
         Assert.Equal(-full, push("tilt -0.3"), 3);
 
         ControlsHelper.getInstance().setControlType(CONTROL_TYPE.TOUCH);
-        Game.start_run();
+        Game.startRun();
         Assert.True(push("touch 400 500 5") > 0);
         Assert.True(push("touch 100 500 5") < 0);
         Assert.Equal(0, push("touch 400 20 5"));
         ControlsHelper.getInstance().setControlType(CONTROL_TYPE.ACCELEROMETER);
-        Game.to_menu();
+        Game.toMenu();
     }
 
     /// <summary>
@@ -98,7 +101,7 @@ public class JobTests {
 
     [Fact]
     public void j04_switch_controls_on_the_menu_and_keep_the_choice() {
-        Game.to_menu();
+        Game.toMenu();
         Assert.Equal(CONTROL_TYPE.ACCELEROMETER, ControlsHelper.getInstance().Type);
         Game.tap(9);
         Assert.Equal(CONTROL_TYPE.TOUCH, ControlsHelper.getInstance().Type);
@@ -110,9 +113,10 @@ public class JobTests {
 
     [Fact]
     public void j05_boosters_apply_for_five_seconds_and_pencils_add_up() {
-        Game.to_menu();
+        Game.toMenu();
         Player.frames(120);
         Ball ball = BallsFactory.Build(BALLS.BEACH);
+        int world = GameObject.scene.Count(go => go.name.StartsWith("b_") && go.activeInHierarchy);
         int pencils = Game.score.GameCurrency;
         int sparks = GameObject.Find("sparks").GetComponent<ParticleSystem>().emitted;
         foreach (BOOSTER_TYPE type in new[] { BOOSTER_TYPE.FORCE, BOOSTER_TYPE.GRAVITY, BOOSTER_TYPE.BOUNCE, BOOSTER_TYPE.TIME, BOOSTER_TYPE.SCALE,
@@ -128,7 +132,7 @@ public class JobTests {
         Assert.Equal(pencils + 6, Game.score.GameCurrency);
 
         Player.frames(60);
-        Assert.DoesNotContain(GameObject.scene, go => go.name.StartsWith("b_") && go.activeInHierarchy);
+        Assert.Equal(world, GameObject.scene.Count(go => go.name.StartsWith("b_") && go.activeInHierarchy));
         Assert.DoesNotContain(GameObject.scene, go => go.name == "bubble" && go.activeInHierarchy && go.transform.position.y > 2);
         Assert.Equal(sparks + 8 * 15, GameObject.Find("sparks").GetComponent<ParticleSystem>().emitted);
 
@@ -140,13 +144,13 @@ public class JobTests {
 
         BoosterManager.getInstance().createBoosterAt(BOOSTER_TYPE.TIME, new Vector2(0, Camera.main.transform.position.y + 13));
         Player.frames(1);
-        Assert.DoesNotContain(GameObject.scene, go => go.name.StartsWith("b_") && go.activeInHierarchy);
+        Assert.Equal(world, GameObject.scene.Count(go => go.name.StartsWith("b_") && go.activeInHierarchy));
     }
 
     [Fact]
     public void j06_lose_a_run_when_the_ball_leaves_the_top() {
-        Game.start_run();
-        Game.fall_through_row();
+        Game.startRun();
+        Game.fallThroughRow();
         BoosterManager.getInstance().createBoosterAt(BOOSTER_TYPE.PENCIL_2, Game.ball.transform.position);
         Player.frames(2);
         int wallet = Game.wallet.getGameCurrency();
@@ -155,7 +159,9 @@ public class JobTests {
         int played = AudioSource.played.Count;
         Appodeal.close();
 
-        Game.wait_for_loss();
+        Game.waitForLoss();
+        // A fixed seed for the rows and clouds of the rebuilt world.
+        typeof(UsefulUtils).GetField("random", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, new System.Random(1));
         Assert.True(body.isKinematic);
         int score = Game.score.TotalScore;
         int pencils = Game.score.GameCurrency;
@@ -175,13 +181,18 @@ public class JobTests {
         Assert.True(TopScore.getInstance().getTop()[0].Value >= score);
         Assert.Equal(0, Camera.main.transform.position.y);
         Assert.Contains(GameObject.scene, go => go.name == "plank" && go.activeInHierarchy && go.transform.position.y == GameMetaData.STEP);
+        Assert.Contains(GameObject.scene, go => go.name.StartsWith("bg_d_cloud") && go.activeInHierarchy);
+        List<GameObject> boosters = GameObject.scene.Where(go => go.name.StartsWith("b_") && go.activeInHierarchy).ToList();
+        Assert.NotEmpty(boosters);
+        Assert.All(boosters, booster => Assert.Contains(GameObject.scene,
+            go => go.name == "bubble" && go.activeInHierarchy && ((Vector2)go.transform.position).Equals((Vector2)booster.transform.position)));
         Assert.Equal((session + 1) % 2 == 0, Appodeal.showing != 0);
         Appodeal.close();
     }
 
     [Fact]
     public void j07_pause_freezes_the_ball_and_resume_gives_its_motion_back() {
-        Game.start_run();
+        Game.startRun();
         Player.frames(10);
         Game.tap(3);
         Assert.True(Game.drawn("...resume") && Game.drawn("main menu"));
@@ -203,7 +214,7 @@ public class JobTests {
 
     [Fact]
     public void j08_music_and_sound_switches_are_marked_and_kept() {
-        Game.to_menu();
+        Game.toMenu();
         Game.tap(5);
         Assert.False(AudioHelper.getInstance().Music);
         Assert.DoesNotContain(Camera.main.gameObject.GetComponents<AudioSource>(), source => source.enabled);
@@ -220,7 +231,7 @@ public class JobTests {
         Assert.True(AudioHelper.getInstance().Music && AudioHelper.getInstance().FX);
         Assert.Equal(1, Game.saved("s_mus"));
 
-        Game.start_run();
+        Game.startRun();
         Game.tap(1);
         Assert.False(AudioHelper.getInstance().Music);
         Game.tap(3);
@@ -230,12 +241,12 @@ public class JobTests {
         Assert.False(AudioHelper.getInstance().FX);
         Game.tap(3);
         Assert.True(AudioHelper.getInstance().FX);
-        Game.to_menu();
+        Game.toMenu();
     }
 
     [Fact]
     public void j09_the_shop_sells_a_ball_that_the_wallet_covers() {
-        Game.to_menu();
+        Game.toMenu();
         Game.wallet.changeGameCurrency(-Game.wallet.getGameCurrency());
         int picked = Game.saved(GameKeys.PICKED_BALL);
         Game.tap(12);
@@ -248,7 +259,9 @@ public class JobTests {
         Game.wallet.changeGameCurrency(60);
         Player.frames(1);
         Assert.True(Game.drawn("50", "30"));
+        body.velocity = new Vector2(0, 8);
         Game.tap(11);
+        Assert.True(body.velocity.y <= 0);
         Assert.Equal(10, Game.wallet.getGameCurrency());
         Assert.Equal(1, Game.saved("ball_1"));
         Assert.Equal(1, Game.saved(GameKeys.PICKED_BALL));
@@ -267,7 +280,7 @@ public class JobTests {
 
     [Fact]
     public void j10_help_shows_the_boosters_and_back_returns() {
-        Game.to_menu();
+        Game.toMenu();
         Game.tap(27);
         foreach (string picture in new[] { "b_speed", "b_gravity2", "b_size", "b_bounce4", "b_time2", "b_pencil_1", "b_pencil_2", "b_pencil_3" }) {
             Assert.Contains(GUI.calls, call => call.kind == "image" && call.content == picture);
@@ -280,13 +293,13 @@ public class JobTests {
 
     [Fact]
     public void j11_share_reports_the_high_score_once_there_is_one() {
-        Game.to_menu();
+        Game.toMenu();
         if (TopScore.getInstance().getTop().Count == 0) {
             Game.tap(3);
             Assert.Empty(PlayGamesPlatform.Instance.scores);
-            Game.start_run();
-            Game.fall_through_row();
-            Game.to_menu();
+            Game.startRun();
+            Game.fallThroughRow();
+            Game.toMenu();
         }
         int high = TopScore.getInstance().getTop()[0].Value;
         string printed = Game.output(() => Game.tap(3));
@@ -297,20 +310,20 @@ public class JobTests {
 
     [Fact]
     public void j12_top_opens_the_leaderboard_and_review_the_store_page() {
-        Game.to_menu();
+        Game.toMenu();
         Assert.Contains("[play games] leaderboard " + GameKeys.LEDEARBOARD_ID, Game.output(() => Game.tap(16)));
         Assert.Contains("[open url] market://details?id=", Game.output(() => Game.tap(15)));
     }
 
     [Fact]
     public void j13_ads_banner_video_and_interstitial() {
-        Game.to_menu();
+        Game.toMenu();
         Assert.True(Appodeal.banner_visible);
-        Game.start_run();
+        Game.startRun();
         Assert.False(Appodeal.banner_visible);
         Game.tap(3);
         Assert.True(Appodeal.banner_visible);
-        Game.to_menu();
+        Game.toMenu();
 
         Application.internetReachability = NetworkReachability.NotReachable;
         Player.frames(200);
@@ -332,10 +345,10 @@ public class JobTests {
     [Fact]
     public void j14_achievements_are_reported_once_when_reached() {
         for (int run = 0; run < 2; run++) {
-            Game.start_run();
+            Game.startRun();
             Game.score.total_score = 800;
             Game.score.game_currency = 20;
-            Game.to_menu();
+            Game.toMenu();
             Assert.Equal(1, reports(ACHIEVEMENTS.SCORE));
             Assert.Equal(1, reports(ACHIEVEMENTS.PENCILS));
             Assert.Equal(1, Game.saved(ACHIEVEMENTS.SCORE));
@@ -344,9 +357,9 @@ public class JobTests {
         while (Game.games.getTotalGames() < 99) {
             Game.games.addGame(true);
         }
-        Game.start_run();
+        Game.startRun();
         Game.score.stage = 2;
-        Game.to_menu();
+        Game.toMenu();
         Assert.Equal(1, reports(ACHIEVEMENTS.GAMES));
 
         Game.wallet.changeGameCurrency(10000);
@@ -364,7 +377,7 @@ public class JobTests {
 
     [Fact]
     public void j15_escape_on_the_menu_quits() {
-        Game.to_menu();
+        Game.toMenu();
         string printed = Game.output(() => Player.execute("key Escape"));
         Assert.True(Application.quitting);
         Assert.Contains("QUIT.", printed);

@@ -10,7 +10,7 @@ public class PartsTests {
 
     [Fact]
     public void a_decoration_is_lifted_onto_its_plank_in_one_of_three_variants_and_mirrored_at_random() {
-        Game.to_menu();
+        Game.toMenu();
         PlankDecorationsHandler decorations = new PlankDecorationsHandler();
         HashSet<int> orders = new HashSet<int>();
         HashSet<int> sides = new HashSet<int>();

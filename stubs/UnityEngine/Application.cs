@@ -22,9 +22,9 @@ namespace UnityEngine {
         /// The host's scene builder, run by LoadLevel with the scene's name.
         /// </summary>
         public static Action<string> scene_builder;
-        public static NetworkReachability internetReachability = has_network() ? NetworkReachability.ReachableViaLocalAreaNetwork : NetworkReachability.NotReachable;
+        public static NetworkReachability internetReachability = hasNetwork() ? NetworkReachability.ReachableViaLocalAreaNetwork : NetworkReachability.NotReachable;
 
-        private static bool has_network() {
+        private static bool hasNetwork() {
             foreach (NetworkInterface network in NetworkInterface.GetAllNetworkInterfaces()) {
                 if (network.OperationalStatus == OperationalStatus.Up && network.NetworkInterfaceType != NetworkInterfaceType.Loopback) {
                     return true;
@@ -49,7 +49,7 @@ namespace UnityEngine {
                 scene_builder(name);
             }
             isLoadingLevel = false;
-            Engine.send_to_all("OnLevelWasLoaded", 0);
+            Engine.sendToAll("OnLevelWasLoaded", 0);
         }
 
         public static void Quit() {
@@ -69,7 +69,7 @@ namespace UnityEngine {
         /// </summary>
         public static void register(string path, Object asset) {
             if (asset is GameObject) {
-                ((GameObject)asset).make_asset();
+                ((GameObject)asset).makeAsset();
             }
             assets[path] = asset;
         }

@@ -36,7 +36,7 @@ namespace UnityEngine {
             }
         }
 
-        internal bool in_play {
+        internal bool inPlay {
             get { return enabled && gameObject.activeInHierarchy; }
         }
     }
@@ -44,7 +44,7 @@ namespace UnityEngine {
     public class CircleCollider2D : Collider2D {
         public float radius = 0.5f;
 
-        internal float world_radius {
+        internal float worldRadius {
             get { return radius * Math.Max(Math.Abs(transform.localScale.x), Math.Abs(transform.localScale.y)); }
         }
 
@@ -52,12 +52,12 @@ namespace UnityEngine {
         /// The shortest way out of another collider: the unit normal pointing from it to this
         /// circle's centre, and how deep this circle lies in it (zero or less when apart).
         /// </summary>
-        internal float depth_in(Collider2D other, out Vector2 normal) {
+        internal float depthIn(Collider2D other, out Vector2 normal) {
             Vector2 c = centre;
             Vector2 from;
             if (other is BoxCollider2D) {
                 BoxCollider2D box = (BoxCollider2D)other;
-                Vector2 half = box.half_size;
+                Vector2 half = box.halfSize;
                 Vector2 bc = box.centre;
                 from = new Vector2(Math.Clamp(c.x, bc.x - half.x, bc.x + half.x), Math.Clamp(c.y, bc.y - half.y, bc.y + half.y));
                 if (from.x == c.x && from.y == c.y) {
@@ -65,14 +65,14 @@ namespace UnityEngine {
                     float dx = half.x - Math.Abs(c.x - bc.x);
                     float dy = half.y - Math.Abs(c.y - bc.y);
                     normal = dx < dy ? new Vector2(Math.Sign(c.x - bc.x) >= 0 ? 1 : -1, 0) : new Vector2(0, Math.Sign(c.y - bc.y) >= 0 ? 1 : -1);
-                    return world_radius + Math.Min(dx, dy);
+                    return worldRadius + Math.Min(dx, dy);
                 }
             } else {
                 from = other.centre;
             }
             Vector2 d = c - from;
             float distance = d.magnitude;
-            float reach = world_radius + (other is CircleCollider2D ? ((CircleCollider2D)other).world_radius : 0);
+            float reach = worldRadius + (other is CircleCollider2D ? ((CircleCollider2D)other).worldRadius : 0);
             normal = distance > 1e-6f ? d * (1 / distance) : new Vector2(0, 1);
             return reach - distance;
         }
@@ -81,17 +81,17 @@ namespace UnityEngine {
     public class BoxCollider2D : Collider2D {
         public Vector2 size = new Vector2(1, 1);
 
-        internal Vector2 half_size {
+        internal Vector2 halfSize {
             get { return new Vector2(Math.Abs(size.x * transform.localScale.x) / 2, Math.Abs(size.y * transform.localScale.y) / 2); }
         }
 
         /// <summary>
         /// Added to an object with a mesh, the box takes the mesh's bounds as its size.
         /// </summary>
-        internal override void on_added() {
+        internal override void onAdded() {
             MeshFilter filter = gameObject.GetComponent<MeshFilter>();
             if (filter != null && filter.mesh != null) {
-                size = filter.mesh.bounds_size;
+                size = filter.mesh.boundsSize;
             }
         }
     }
@@ -123,15 +123,21 @@ namespace UnityEngine {
                 }
             }
             foreach (Rigidbody2D body in bodies) {
+                HashSet<Collider2D> now = new HashSet<Collider2D>();
                 if (!body.isKinematic) {
-                    move(body, colliders, dt);
+                    move(body, colliders, dt, now);
+                } else {
+                    gather(body, colliders, now);
                 }
                 body.force = new Vector2(0, 0);
-                touch(body, colliders);
+                touch(body, now);
             }
         }
 
-        private static void move(Rigidbody2D body, List<Collider2D> colliders, float dt) {
+        /// <summary>
+        /// Moves the body in substeps; a trigger contact in any of them counts in this frame.
+        /// </summary>
+        private static void move(Rigidbody2D body, List<Collider2D> colliders, float dt, HashSet<Collider2D> now) {
             body.velocity = body.velocity + new Vector2(body.force.x / body.mass, GRAVITY * body.gravityScale + body.force.y / body.mass) * dt;
             for (int n = 0; n < SUBSTEPS; n++) {
                 body.transform.position = body.transform.position + (Vector3)(body.velocity * (dt / SUBSTEPS));
@@ -140,9 +146,9 @@ namespace UnityEngine {
                         continue;
                     }
                     foreach (Collider2D other in colliders) {
-                        if (other is BoxCollider2D && !other.isTrigger && other.in_play && other.gameObject != body.gameObject) {
+                        if (other is BoxCollider2D && !other.isTrigger && other.inPlay && other.gameObject != body.gameObject) {
                             Vector2 normal;
-                            float depth = circle.depth_in(other, out normal);
+                            float depth = circle.depthIn(other, out normal);
                             if (depth > 0) {
                                 body.transform.position = body.transform.position + (Vector3)(normal * depth);
                                 bounce(body, normal, circle.sharedMaterial);
@@ -150,6 +156,7 @@ namespace UnityEngine {
                         }
                     }
                 }
+                gather(body, colliders, now);
             }
         }
 
@@ -162,30 +169,35 @@ namespace UnityEngine {
         }
 
         /// <summary>
-        /// A contact in which either collider is a trigger sends OnTriggerEnter2D to the body's
-        /// scripts when it starts and OnTriggerStay2D while it lasts.
+        /// Adds the colliders in a contact in which either collider is a trigger.
         /// </summary>
-        private static void touch(Rigidbody2D body, List<Collider2D> colliders) {
-            HashSet<Collider2D> before;
-            if (!contacts.TryGetValue(body, out before)) {
-                before = new HashSet<Collider2D>();
-            }
-            HashSet<Collider2D> now = new HashSet<Collider2D>();
+        private static void gather(Rigidbody2D body, List<Collider2D> colliders, HashSet<Collider2D> now) {
             foreach (CircleCollider2D own in body.gameObject.GetComponents<CircleCollider2D>()) {
                 if (!own.enabled) {
                     continue;
                 }
                 foreach (Collider2D other in colliders) {
                     Vector2 normal;
-                    if (other.gameObject != body.gameObject && other.in_play && (own.isTrigger || other.isTrigger)
-                        && own.depth_in(other, out normal) >= -CONTACT_SLOP) {
+                    if (other.gameObject != body.gameObject && other.inPlay && (own.isTrigger || other.isTrigger)
+                        && own.depthIn(other, out normal) >= -CONTACT_SLOP) {
                         now.Add(other);
                     }
                 }
             }
+        }
+
+        /// <summary>
+        /// A contact sends OnTriggerEnter2D to the body's scripts when it starts and
+        /// OnTriggerStay2D while it lasts.
+        /// </summary>
+        private static void touch(Rigidbody2D body, HashSet<Collider2D> now) {
+            HashSet<Collider2D> before;
+            if (!contacts.TryGetValue(body, out before)) {
+                before = new HashSet<Collider2D>();
+            }
             contacts[body] = now;
             foreach (Collider2D other in now) {
-                if (body.gameObject.activeInHierarchy && other.in_play) {
+                if (body.gameObject.activeInHierarchy && other.inPlay) {
                     send(body.gameObject, before.Contains(other) ? "OnTriggerStay2D" : "OnTriggerEnter2D", other);
                 }
             }

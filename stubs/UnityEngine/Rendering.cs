@@ -73,7 +73,7 @@ namespace UnityEngine {
         public Material material {
             get {
                 if (!own_material && shared_material != null) {
-                    shared_material = (Material)shared_material.copy_object();
+                    shared_material = (Material)shared_material.copyObject();
                     own_material = true;
                 }
                 return shared_material;
@@ -137,7 +137,7 @@ namespace UnityEngine {
             }
         }
 
-        internal Vector2 bounds_size {
+        internal Vector2 boundsSize {
             get {
                 if (vertices.Length == 0) {
                     return new Vector2(0, 0);
