@@ -226,7 +226,7 @@ public static class Player {
                 }
             } else if (go.name.StartsWith("b_") && Math.Abs(x - p.x) < CELL_WIDTH / 2 && Math.Abs(y - p.y) < CELL_HEIGHT / 2) {
                 cell = char.ToUpper(go.name.StartsWith("b_pencil_") ? go.name[9] : go.name[2]);
-            } else if (box != null && box.enabled && cell == ' ' && Math.Abs(x - p.x) <= box.size.x / 2 && Math.Abs(y - p.y) <= box.size.y / 2) {
+            } else if (box != null && box.enabled && cell == ' ' && Math.Abs(x - p.x) <= box.size.x / 2 && Math.Abs(y - p.y) < (box.size.y + CELL_HEIGHT) / 2) {
                 cell = go.name.EndsWith("border") ? '|' : '=';
             }
         }
