@@ -15,6 +15,10 @@ public class JobTests {
         get { return Game.ball.GetComponent<Rigidbody2D>(); }
     }
 
+    private static List<GameObject> boosters {
+        get { return GameObject.scene.Where(go => go.name.StartsWith("b_") && go.activeInHierarchy).ToList(); }
+    }
+
     private static int reports(string achievement) {
         return PlayGamesPlatform.Instance.reports.Count(report => report.Key == achievement);
     }
@@ -116,7 +120,7 @@ public class JobTests {
         Game.toMenu();
         Player.frames(120);
         Ball ball = BallsFactory.Build(BALLS.BEACH);
-        int world = GameObject.scene.Count(go => go.name.StartsWith("b_") && go.activeInHierarchy);
+        int world = boosters.Count;
         int pencils = Game.score.GameCurrency;
         int sparks = GameObject.Find("sparks").GetComponent<ParticleSystem>().emitted;
         foreach (BOOSTER_TYPE type in new[] { BOOSTER_TYPE.FORCE, BOOSTER_TYPE.GRAVITY, BOOSTER_TYPE.BOUNCE, BOOSTER_TYPE.TIME, BOOSTER_TYPE.SCALE,
@@ -132,7 +136,7 @@ public class JobTests {
         Assert.Equal(pencils + 6, Game.score.GameCurrency);
 
         Player.frames(60);
-        Assert.Equal(world, GameObject.scene.Count(go => go.name.StartsWith("b_") && go.activeInHierarchy));
+        Assert.Equal(world, boosters.Count);
         Assert.DoesNotContain(GameObject.scene, go => go.name == "bubble" && go.activeInHierarchy && go.transform.position.y > 2);
         Assert.Equal(sparks + 8 * 15, GameObject.Find("sparks").GetComponent<ParticleSystem>().emitted);
 
@@ -144,7 +148,7 @@ public class JobTests {
 
         BoosterManager.getInstance().createBoosterAt(BOOSTER_TYPE.TIME, new Vector2(0, Camera.main.transform.position.y + 13));
         Player.frames(1);
-        Assert.Equal(world, GameObject.scene.Count(go => go.name.StartsWith("b_") && go.activeInHierarchy));
+        Assert.Equal(world, boosters.Count);
     }
 
     [Fact]
@@ -182,7 +186,6 @@ public class JobTests {
         Assert.Equal(0, Camera.main.transform.position.y);
         Assert.Contains(GameObject.scene, go => go.name == "plank" && go.activeInHierarchy && go.transform.position.y == GameMetaData.STEP);
         Assert.Contains(GameObject.scene, go => go.name.StartsWith("bg_d_cloud") && go.activeInHierarchy);
-        List<GameObject> boosters = GameObject.scene.Where(go => go.name.StartsWith("b_") && go.activeInHierarchy).ToList();
         Assert.NotEmpty(boosters);
         Assert.All(boosters, booster => Assert.Contains(GameObject.scene,
             go => go.name == "bubble" && go.activeInHierarchy && ((Vector2)go.transform.position).Equals((Vector2)booster.transform.position)));
