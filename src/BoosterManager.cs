@@ -143,13 +143,13 @@ public class BoosterManager {
 	private BOOSTER_TYPE getRandomBoosterType(int stage){
 		BOOSTER_TYPE booster_type;
 		// Picks a slot from the stage: one more candidate opens every BOOSTERS_NUM_INCREASE_RATE
-		// stages (integer division). At stage 9 the bound is 6 + 9/4 = 8. Any result above
-		// BOOSTERS_NUM_MAX is clamped to 8, which lands in the default case, so no booster is
-		// spawned for it.
-		int rand_booster_num = UsefulUtils.randomValue(BoosterManager.BOOSTERS_NUM_START + (stage/BoosterManager.BOOSTERS_NUM_INCREASE_RATE));
-		if(rand_booster_num > BoosterManager.BOOSTERS_NUM_MAX){
-			rand_booster_num = BoosterManager.BOOSTERS_NUM_MAX;
+		// stages (integer division). At stage 9 the bound is 6 + 9/4 = 8. A bound above
+		// BOOSTERS_NUM_MAX is clamped to 8, so every slot 0 to 7 stays in the draw.
+		int boosters_num = BoosterManager.BOOSTERS_NUM_START + (stage/BoosterManager.BOOSTERS_NUM_INCREASE_RATE);
+		if(boosters_num > BoosterManager.BOOSTERS_NUM_MAX){
+			boosters_num = BoosterManager.BOOSTERS_NUM_MAX;
 		}
+		int rand_booster_num = UsefulUtils.randomValue(boosters_num);
 		switch(rand_booster_num){
 		case 0:
 			booster_type = BOOSTER_TYPE.FORCE;
@@ -175,8 +175,7 @@ public class BoosterManager {
 		case 7:
 			booster_type = BOOSTER_TYPE.PENCIL_3;
 			break;
-		// Slot 8 (the clamped value) and anything unexpected map to UNKNOWN, which
-		// createRandomBoosterAt skips.
+		// Anything unexpected maps to UNKNOWN, which createRandomBoosterAt skips.
 		default :
 			booster_type = BOOSTER_TYPE.UNKNOWN;
 			break;
@@ -520,8 +519,8 @@ public class BoosterManager {
 
 	public void restart(){
 		resetTimedBoosters();
-		// Boosters in the middle of shrinking are dropped from the animation here. The ones still
-		// growing stay queued.
+		// Boosters in the middle of growing or shrinking are dropped from the animation here.
+		scale_up_boosters.Clear();
 		scale_down_boosters.Clear();
 		if(active_boosters.Count > 0){
 			// removeBooster removes from active_boosters, so the loop walks a copy.

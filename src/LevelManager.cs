@@ -99,8 +99,8 @@ public class LevelManager
         // The camera and the side borders go back to y = 0 before checkNewLevels(), because that
         // method measures against the camera's current y.
         Camera.main.transform.position = new Vector3(0, 0, Camera.main.transform.position.z);
-        left_border.transform.position = new Vector3(left_border.transform.position.x, 0, 0);
-        right_border.transform.position = new Vector3(right_border.transform.position.x, 0, 0);
+        left_border.transform.position = new Vector3(left_border.transform.position.x, 0, left_border.transform.position.z);
+        right_border.transform.position = new Vector3(right_border.transform.position.x, 0, right_border.transform.position.z);
         current_lvl_builded = -1;
         last_lvl_destroyed = -1;
         total_translate = 0;
@@ -311,11 +311,11 @@ public class LevelManager
 
         float dist_delta = -(move_speed * Time.deltaTime);
 
-        // If the camera would scroll past half a screen below the ball, the step is shortened so
-        // the ball stays at least that far down in view.
-        if (Camera.main.transform.position.y - dist_delta - MetaData.GAME_BORDERS.y / 2 + total_translate > player_height + total_translate)
+        // If the ball would end up more than GAME_BORDERS.y / 2 below the camera after this step,
+        // the step is lengthened so the camera follows it down to that distance.
+        if (Camera.main.transform.position.y + dist_delta - MetaData.GAME_BORDERS.y / 2 + total_translate > player_height + total_translate)
         {
-            dist_delta += player_height + total_translate - (Camera.main.transform.position.y - dist_delta - MetaData.GAME_BORDERS.y / 2 + total_translate);
+            dist_delta += player_height + total_translate - (Camera.main.transform.position.y + dist_delta - MetaData.GAME_BORDERS.y / 2 + total_translate);
         }
 
         Camera.main.transform.Translate(new Vector3(0, dist_delta, 0));

@@ -36,6 +36,10 @@ public class JobTests {
         Assert.True(Appodeal.banner_visible);
         Assert.Contains(Camera.main.gameObject.GetComponents<AudioSource>(), source => source.clip.name == "muz1" && source.isPlaying);
         Assert.True(Game.first_ball_height > 7);
+        Assert.Equal(Screen.width, MetaData.PIXELS_PER_UNIT * 2 * MetaData.SCREEN_BORDERS.x, 2);
+        GameObject blocker = GameObject.scene.First(go => go.name == "plank" && go.transform.position.y == GameMetaData.STEP);
+        Assert.Equal((GameMetaData.PLANK_WIDTH - 2 * GameMetaData.PART_SIZE) / (8 * GameMetaData.PART_SIZE),
+            blocker.GetComponent<MeshRenderer>().material.mainTextureScale.x, 3);
     }
 
     [Fact]

@@ -22,7 +22,7 @@ namespace Assets.Code.util {
 			MeshRenderer renderer = plain.AddComponent<MeshRenderer>();
 			// The scale is written to the passed material, so every renderer sharing that material
 			// changes too.
-			material.mainTextureScale = new Vector2((p2.x - p1.x) / texture_scale, (p2.y - p1.y) / texture_scale);
+			material.mainTextureScale = new Vector2((p2.x - p1.x) / texture_scale, (p1.y - p2.y) / texture_scale);
 			renderer.material = material;
 			return plain;
 		}
@@ -55,7 +55,7 @@ namespace Assets.Code.util {
 			renderer.material = material;
 			renderer.material.color = color;
 			renderer.sortingOrder = order;
-			material.mainTextureScale = new Vector2((p2.x - p1.x) / texture_width, 1);
+			renderer.material.mainTextureScale = new Vector2((p2.x - p1.x) / texture_width, 1);
 			return plain;
 		}
 

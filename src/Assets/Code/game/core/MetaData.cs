@@ -41,7 +41,7 @@ namespace Assets.Code.game.core {
 
             Debug.Log("SCREEN_BORDERS: " + SCREEN_BORDERS);
 
-            PIXELS_PER_UNIT = Screen.width / SCREEN_BORDERS.x;
+            PIXELS_PER_UNIT = Screen.width / (2 * SCREEN_BORDERS.x);
             Debug.Log("PIXELS_PER_UNIT: " + PIXELS_PER_UNIT);
             
         }
