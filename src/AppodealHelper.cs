@@ -1,3 +1,4 @@
+using Assets.Code.game.core;
 using UnityEngine;
 using AppodealAds.Unity.Api;
 using AppodealAds.Unity.Common;
@@ -86,7 +87,7 @@ public class AppodealHelper : MonoBehaviour, IBannerAdListener, IInterstitialAdL
     public void onBannerClicked()
     {
 		// A zero change is accepted and stores nothing, so a banner click gives no currency.
-		game_currency.changeGameCurrency(0);
+		game_currency.changeGameCurrency(GameMetaData.GAME_CURRENCY_PER_BANNER);
     }
 
     public void onInterstitialLoaded()
@@ -118,7 +119,7 @@ public class AppodealHelper : MonoBehaviour, IBannerAdListener, IInterstitialAdL
     public void onInterstitialClicked()
     {
 		if (!interstitial_bonus_received){
-			game_currency.changeGameCurrency(5);
+			game_currency.changeGameCurrency(GameMetaData.GAME_CURRENCY_PER_INTERSTITIAL);
 			interstitial_bonus_received = true;
 		}
     }
@@ -135,7 +136,7 @@ public class AppodealHelper : MonoBehaviour, IBannerAdListener, IInterstitialAdL
     public void onVideoShown()
     {
 		// Pays on shown rather than on finished, so a video closed early still gives 10.
-		game_currency.changeGameCurrency(10);
+		game_currency.changeGameCurrency(GameMetaData.GAME_CURRENCY_PER_VIDEO);
         // Called when video is shown
     }
 

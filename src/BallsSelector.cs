@@ -1,3 +1,4 @@
+using Assets.Code.game.core;
 using UnityEngine;
 
 /// <summary>
@@ -17,39 +18,39 @@ public class BallsSelector : ObjectSelector<BALLS>{
         // Prefs key "ball_N" uses the list position; reordering entries would move saved unlocks
         // to other balls.
         add(new ObjectShell<BALLS>(++i, BALLS.COOKIE, "Cookie",
-        i*50 + objects_list[i - 1].Price,
-        PlayerPrefs.GetInt("ball_" + i, 0) == 0));
+        i*GameMetaData.PRICE_MULTIPLIER + objects_list[i - 1].Price,
+        PlayerPrefs.GetInt(GameKeys.BALL_PREFIX + i, 0) == 0));
 
         add(new ObjectShell<BALLS>(++i, BALLS.BALLOON, "Balloon",
-        i*50 + objects_list[i - 1].Price,
-        PlayerPrefs.GetInt("ball_" + i, 0) == 0));
+        i*GameMetaData.PRICE_MULTIPLIER + objects_list[i - 1].Price,
+        PlayerPrefs.GetInt(GameKeys.BALL_PREFIX + i, 0) == 0));
 
         add(new ObjectShell<BALLS>(++i, BALLS.SHIELD, "Shield",
-        i*50 + objects_list[i - 1].Price,
-        PlayerPrefs.GetInt("ball_" + i, 0) == 0));
+        i*GameMetaData.PRICE_MULTIPLIER + objects_list[i - 1].Price,
+        PlayerPrefs.GetInt(GameKeys.BALL_PREFIX + i, 0) == 0));
 
         add(new ObjectShell<BALLS>(++i, BALLS.BASKET, "Basketball",
-        i*50 + objects_list[i - 1].Price,
-        PlayerPrefs.GetInt("ball_" + i, 0) == 0));
+        i*GameMetaData.PRICE_MULTIPLIER + objects_list[i - 1].Price,
+        PlayerPrefs.GetInt(GameKeys.BALL_PREFIX + i, 0) == 0));
 
         add(new ObjectShell<BALLS>(++i, BALLS.YARN, "Yarn",
-        i*50 + objects_list[i - 1].Price,
-        PlayerPrefs.GetInt("ball_" + i, 0) == 0));
+        i*GameMetaData.PRICE_MULTIPLIER + objects_list[i - 1].Price,
+        PlayerPrefs.GetInt(GameKeys.BALL_PREFIX + i, 0) == 0));
 
         add(new ObjectShell<BALLS>(++i, BALLS.GRASS, "Grass",
-        i*50 + objects_list[i - 1].Price,
-        PlayerPrefs.GetInt("ball_" + i, 0) == 0));
+        i*GameMetaData.PRICE_MULTIPLIER + objects_list[i - 1].Price,
+        PlayerPrefs.GetInt(GameKeys.BALL_PREFIX + i, 0) == 0));
 
         add(new ObjectShell<BALLS>(++i, BALLS.DONUT, "Donut",
-        i*50 + objects_list[i - 1].Price,
-        PlayerPrefs.GetInt("ball_" + i, 0) == 0));
+        i*GameMetaData.PRICE_MULTIPLIER + objects_list[i - 1].Price,
+        PlayerPrefs.GetInt(GameKeys.BALL_PREFIX + i, 0) == 0));
 
         add(new ObjectShell<BALLS>(++i, BALLS.WATERMELON, "Watermelon",
-        i*50 + objects_list[i - 1].Price,
-        PlayerPrefs.GetInt("ball_" + i, 0) == 0));
+        i*GameMetaData.PRICE_MULTIPLIER + objects_list[i - 1].Price,
+        PlayerPrefs.GetInt(GameKeys.BALL_PREFIX + i, 0) == 0));
 
         // Falls back to position 0 when the saved pick cannot be set.
-        if (!setPickedObject(PlayerPrefs.GetInt("curr_ball",0)) && !setPickedObject(0))
+        if (!setPickedObject(PlayerPrefs.GetInt(GameKeys.PICKED_BALL,0)) && !setPickedObject(0))
         {
             Debug.LogError("FATAL ERROR!!! CAN'T PICK BALL!!!");
         }
@@ -57,13 +58,13 @@ public class BallsSelector : ObjectSelector<BALLS>{
 
     protected override void noteUnlock()
     {
-        PlayerPrefs.SetInt("ball_" + current_selection_position, 1);
+        PlayerPrefs.SetInt(GameKeys.BALL_PREFIX + current_selection_position, 1);
         PlayerPrefs.Save();
     }
 
     protected override void notePick()
     {
-        PlayerPrefs.SetInt("curr_ball", current_selection_position);
+        PlayerPrefs.SetInt(GameKeys.PICKED_BALL, current_selection_position);
         PlayerPrefs.Save();
     }
 

@@ -165,7 +165,7 @@ public class GameBuilder
 
         // Shows an interstitial only when the session game count is even, so every second finished
         // game.
-        if( games_played.getSessionGames() % 2 == 0 )
+        if( games_played.getSessionGames() % GameMetaData.INTERSTITIAL_FREQUENCY == 0 )
             appodeal_helper.showInterstitial();
     }
 
@@ -705,7 +705,7 @@ public class GameBuilder
             // placeholder fills its slot.
             if (internet_checker.InternetAvailable && appodeal_helper.isVideoLoaded())
             {
-                if (GUI.Button( GUIMaster.getInstance().getRect(14), "...free " + 10 + "\npencils here", GUIMaster.getInstance().MenuGUISkin.customStyles[19] ) )
+                if (GUI.Button( GUIMaster.getInstance().getRect(14), "...free " + GameMetaData.GAME_CURRENCY_PER_VIDEO + "\npencils here", GUIMaster.getInstance().MenuGUISkin.customStyles[19] ) )
                 {
                     // The banner is hidden before the video plays.
                     if (appodeal_helper.isBannerShown)

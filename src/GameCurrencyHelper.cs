@@ -8,7 +8,7 @@ public class GameCurrencyHelper: MonoBehaviour {
 	private static int GAME_CURRENCY;
 	// Use this for initialization
 	void Start () {
-		GAME_CURRENCY = PlayerPrefs.GetInt("g_curr", 0);	
+		GAME_CURRENCY = PlayerPrefs.GetInt(GameKeys.GAME_CURRENCY_KEY, 0);	
 	}
 	
 	// Update is called once per frame
@@ -30,7 +30,7 @@ public class GameCurrencyHelper: MonoBehaviour {
 			int new_value = GAME_CURRENCY + difference;
 			if (new_value >= 0){
 				GAME_CURRENCY = new_value;
-				PlayerPrefs.SetInt("g_curr", GAME_CURRENCY);
+				PlayerPrefs.SetInt(GameKeys.GAME_CURRENCY_KEY, GAME_CURRENCY);
 				PlayerPrefs.Save();
 				possible = true;
 			}

@@ -11,7 +11,7 @@ public class GamesPlayedHelper : MonoBehaviour {
 
 	// Use this for initialization
 	void Start (){
-		TOTAL_GAMES = PlayerPrefs.GetInt("g_count", 0);
+		TOTAL_GAMES = PlayerPrefs.GetInt(GameKeys.GAMES_COUNT_KEY, 0);
 		SESSION_GAMES = 0;
 	}
 
@@ -34,7 +34,7 @@ public class GamesPlayedHelper : MonoBehaviour {
 	public void addGame(bool add_to_total){
 		++SESSION_GAMES;
 		if (add_to_total){
-			PlayerPrefs.SetInt("g_count", ++TOTAL_GAMES);
+			PlayerPrefs.SetInt(GameKeys.GAMES_COUNT_KEY, ++TOTAL_GAMES);
 			PlayerPrefs.Save();
 		}
 	}
