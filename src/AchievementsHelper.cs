@@ -42,27 +42,19 @@ public class AchievementsHelper {
     }
 
     private bool isGamesUnlocked() {
-        bool result = false;
-        result = (game_builder.GamesPlayed.getTotalGames() >= 100);
-        return result;
+        return game_builder.GamesPlayed.getTotalGames() >= 100;
     }
 
     private bool isScoreUnlocked() {
-        bool result = false;
-        result = (game_builder.Ball.Score.TotalScore >= 800);
-        return result;
+        return game_builder.Ball.Score.TotalScore >= 800;
     }
 
     private bool isPencilsUnlocked() {
-        bool result = false;
-        result = (game_builder.Ball.Score.GameCurrency >= 20);
-        return result;
+        return game_builder.Ball.Score.GameCurrency >= 20;
     }
 
     private bool isBallsNumUnlocked(int num) {
-        bool result = false;
-        result = (game_builder.BallsSelector.totalBallsUnlocked() >= num);
-        return result;
+        return game_builder.BallsSelector.totalBallsUnlocked() >= num;
     }
 
     private void check(string achievement_code) {

@@ -595,7 +595,7 @@ public class GameBuilder
                         if(success)
                         {
                             achievements_helper.unlockAchievement( ACHIEVEMENTS.SHARE );
-                            ((PlayGamesPlatform)PlayGamesPlatform.Instance).ShowLeaderboardUI( GameKeys.LEDEARBOARD_ID );
+                            PlayGamesPlatform.Instance.ShowLeaderboardUI( GameKeys.LEDEARBOARD_ID );
                         }
                     } );
                     
@@ -739,7 +739,7 @@ public class GameBuilder
                 Debug.Log( "TOP" );
                 try
                 {
-                    ((PlayGamesPlatform)PlayGamesPlatform.Instance).ShowLeaderboardUI( GameKeys.LEDEARBOARD_ID );
+                    PlayGamesPlatform.Instance.ShowLeaderboardUI( GameKeys.LEDEARBOARD_ID );
                 }
                 catch( Exception e )
                 {

@@ -160,16 +160,14 @@ public class Score : MonoBehaviour {
     // So for example bonus multiplier is x4 - we give 4 stars and add 4 to total score
 
     private void giveStars() {
-        int tmp = bonus_multiplier;
-        bonus_stars += tmp;
-        total_score += tmp;
+        bonus_stars += bonus_multiplier;
+        total_score += bonus_multiplier;
         ball.gameObject.GetComponent<ParticleSystem>().Emit(bonus_multiplier);
         AudioHelper.getInstance().play(SOUND.STARS, 0.2f * bonus_multiplier);
     }
 
     private void giveScore() {
-        int tmp = 1; //gives 1 score without any multiplier!!! Stars from ball is giving multiplier
-        total_score += tmp;
+        total_score += 1; //gives 1 score without any multiplier!!! Stars from ball is giving multiplier
     }
 
     // Give stars (not less than 1)

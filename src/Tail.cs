@@ -51,7 +51,7 @@ public class Tail
                 renderer.SetVertexCount(vertices.Count);
                 for (int n = 0; n < vertices.Count; n++)
                 {
-                    renderer.SetPosition(n, (Vector3)vertices[n].Point);
+                    renderer.SetPosition(n, vertices[n].Point);
                 }
             }
         }

@@ -71,7 +71,7 @@ namespace Assets.Code.util {
 		}
 
 		public static bool needInvert() {
-			return random.Next(2) % 2 == 1; ;
+			return random.Next(2) % 2 == 1;
 		}
 	}
 }
