@@ -557,15 +557,15 @@ public class GameBuilder
             GUI.Box( GUIMaster.getInstance().getRect(0), tmp_game_over, GUIMaster.getInstance().MenuGUISkin.customStyles[2] );
             GUI.Box( GUIMaster.getInstance().getRect(0), tmp_game_over, GUIMaster.getInstance().MenuGUISkin.box );
 
-            int tmp_r;
+            int tmp_high_score;
 
             int tmp_score = ball.Score.TotalScore;
             List<ScoreShell> tmp_top = TopScore.getInstance().getTop();
             // The best score is the first entry of the top list, or 0 when the list is null or
             // empty.
             if ( tmp_top != null && tmp_top.Count > 0 )
-                tmp_r = tmp_top[ 0 ].Value;
-            else tmp_r = 0;
+                tmp_high_score = tmp_top[ 0 ].Value;
+            else tmp_high_score = 0;
 
             GUI.Box( GUIMaster.getInstance().getRect(1), string.Empty + tmp_score, GUIMaster.getInstance().MenuGUISkin.customStyles[3] );
             GUI.Box( GUIMaster.getInstance().getRect(1), string.Empty + tmp_score, GUIMaster.getInstance().MenuGUISkin.customStyles[0] );
@@ -577,8 +577,8 @@ public class GameBuilder
                 GUI.Box( GUIMaster.getInstance().getRect(19), MaterialHandler.getInstance().get(MATERIAL.PENCIL_2).texture, GUIMaster.getInstance().MenuGUISkin.customStyles[1] );
             }
 
-            GUI.Box( GUIMaster.getInstance().getRect(2), "high " + tmp_r, GUIMaster.getInstance().MenuGUISkin.customStyles[5] );
-            GUI.Box( GUIMaster.getInstance().getRect(2), "high " + tmp_r, GUIMaster.getInstance().MenuGUISkin.customStyles[6] );
+            GUI.Box( GUIMaster.getInstance().getRect(2), "high " + tmp_high_score, GUIMaster.getInstance().MenuGUISkin.customStyles[5] );
+            GUI.Box( GUIMaster.getInstance().getRect(2), "high " + tmp_high_score, GUIMaster.getInstance().MenuGUISkin.customStyles[6] );
 
             bool clicked = GUI.Button( GUIMaster.getInstance().getRect(3), "...share", GUIMaster.getInstance().MenuGUISkin.customStyles[7] );
 
@@ -586,12 +586,12 @@ public class GameBuilder
 
             // Nothing is reported when there is no high score yet. The leaderboard UI opens only
             // after a successful report.
-            if (clicked && tmp_r > 0)
+            if (clicked && tmp_high_score > 0)
                 try
                 {
                     AudioHelper.getInstance().play( SOUND.BUTTON );
                     Debug.Log( "SHARE HIGHSCORE" );
-                    Social.ReportScore( tmp_r, GameKeys.LEDEARBOARD_ID, (bool success) => {
+                    Social.ReportScore( tmp_high_score, GameKeys.LEDEARBOARD_ID, (bool success) => {
                         if(success)
                         {
                             achievements_helper.unlockAchievement( ACHIEVEMENTS.SHARE );
@@ -647,9 +647,9 @@ public class GameBuilder
                     GUI.Box( GUIMaster.getInstance().getRect(9), string.Empty, GUIMaster.getInstance().MenuGUISkin.customStyles[13] );
                 }
 
-            // tmp is captured before pick or unlock, and IsLocked is read again after unlock. A
+            // tmp_ball is captured before pick or unlock, and IsLocked is read again after unlock. A
             // purchase counts only if that later read shows the ball unlocked.
-            ObjectShell<BALLS> tmp = balls_selector.current();
+            ObjectShell<BALLS> tmp_ball = balls_selector.current();
             if( GUI.Button( GUIMaster.getInstance().getRect(10), string.Empty, GUIMaster.getInstance().MenuGUISkin.customStyles[26] ) )
             {
                 balls_selector.previous();
@@ -661,14 +661,14 @@ public class GameBuilder
                     // An unlocked ball is rebuilt at once. A locked one is first offered for
                     // unlock, and the ball is swapped only when the unlock takes.
                     balls_selector.pick();
-                    if ( !tmp.IsLocked )
+                    if ( !tmp_ball.IsLocked )
                     {
                         initBall();
                     }
                     else
                     {
                         balls_selector.unlock();
-                        if (!tmp.IsLocked)
+                        if (!tmp_ball.IsLocked)
                         {
                             achievements_helper.checkUnlock( ACHIEVEMENTS.BALLS_5 );
                             achievements_helper.checkUnlock( ACHIEVEMENTS.BALLS_7 );
@@ -685,15 +685,15 @@ public class GameBuilder
                     AudioHelper.getInstance().play( SOUND.SELECT );
                 }
 
-            GUI.Box( GUIMaster.getInstance().getRect(26), BallsMaterialHandler.getInstance().get( tmp.Type ).texture, GUIMaster.getInstance().MenuGUISkin.customStyles[0] );
-            if( tmp.IsLocked )
+            GUI.Box( GUIMaster.getInstance().getRect(26), BallsMaterialHandler.getInstance().get( tmp_ball.Type ).texture, GUIMaster.getInstance().MenuGUISkin.customStyles[0] );
+            if( tmp_ball.IsLocked )
             {
-                GUI.Box( GUIMaster.getInstance().getRect(11), string.Empty + tmp.Price, GUIMaster.getInstance().MenuGUISkin.customStyles[31] );
+                GUI.Box( GUIMaster.getInstance().getRect(11), string.Empty + tmp_ball.Price, GUIMaster.getInstance().MenuGUISkin.customStyles[31] );
                 // The price style shows whether the current balance can afford the locked ball.
-                if( game_currency.getGameCurrency() < tmp.Price )
-                    GUI.Box( GUIMaster.getInstance().getRect(11), string.Empty + tmp.Price, GUIMaster.getInstance().MenuGUISkin.customStyles[29] );
+                if( game_currency.getGameCurrency() < tmp_ball.Price )
+                    GUI.Box( GUIMaster.getInstance().getRect(11), string.Empty + tmp_ball.Price, GUIMaster.getInstance().MenuGUISkin.customStyles[29] );
                 else
-                    GUI.Box( GUIMaster.getInstance().getRect(11), string.Empty + tmp.Price, GUIMaster.getInstance().MenuGUISkin.customStyles[30] );
+                    GUI.Box( GUIMaster.getInstance().getRect(11), string.Empty + tmp_ball.Price, GUIMaster.getInstance().MenuGUISkin.customStyles[30] );
             }
 
             GUI.Box( GUIMaster.getInstance().getRect(13), string.Empty, GUIMaster.getInstance().MenuGUISkin.customStyles[5] );

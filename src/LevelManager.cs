@@ -133,10 +133,10 @@ public class LevelManager
     {
         // The border is 2.5 screen-heights tall, so it still covers the view while it is
         // translated together with the camera.
-        GameObject obj_ = MeshCreator.CreatePlain(name, new Vector2(0, 0), GameMetaData.PLANK_HEIGHT, MetaData.SCREEN_BORDERS.y * 2.5f, plank_material, Color.grey, 30, GameMetaData.PLANK_HEIGHT);
-        obj_.AddComponent<BoxCollider2D>();
-        obj_.transform.position = new Vector3(x_position, obj_.transform.position.y, -0.02f);
-        return obj_;
+        GameObject border = MeshCreator.CreatePlain(name, new Vector2(0, 0), GameMetaData.PLANK_HEIGHT, MetaData.SCREEN_BORDERS.y * 2.5f, plank_material, Color.grey, 30, GameMetaData.PLANK_HEIGHT);
+        border.AddComponent<BoxCollider2D>();
+        border.transform.position = new Vector3(x_position, border.transform.position.y, -0.02f);
+        return border;
     }
 
     private void createBorders()
@@ -269,14 +269,14 @@ public class LevelManager
 
             if (ball.gameObject.transform.localScale.x > 0)
             {
-                float width_ = ball.gameObject.transform.localScale.x - ball.gameObject.transform.localScale.x * koeff;
-                if (width_ <= 0)
+                float new_scale = ball.gameObject.transform.localScale.x - ball.gameObject.transform.localScale.x * koeff;
+                if (new_scale <= 0)
                 {
                     ball.gameObject.SetActive(false);
                 }
                 else
                 {
-                    ball.gameObject.transform.localScale = new Vector3(width_, width_, 1);
+                    ball.gameObject.transform.localScale = new Vector3(new_scale, new_scale, 1);
                 }
             }
 

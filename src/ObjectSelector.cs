@@ -91,12 +91,12 @@ public abstract class ObjectSelector<E> where E : struct
     public void unlock()
     {
         GameCurrencyHelper game_currency_helper = GameObject.Find("GameEngine").GetComponent<GameCurrencyHelper>();
-        ObjectShell<E> oss = current();
+        ObjectShell<E> current_shell = current();
         // The currency is spent only when the balance covers the price and the change succeeds. On
         // success the item is unlocked and picked right away.
-        if (game_currency_helper.getGameCurrency() >= oss.Price && game_currency_helper.changeGameCurrency(-oss.Price))
+        if (game_currency_helper.getGameCurrency() >= current_shell.Price && game_currency_helper.changeGameCurrency(-current_shell.Price))
         {
-            oss.IsLocked = false;
+            current_shell.IsLocked = false;
             noteUnlock();
             pick();
         }

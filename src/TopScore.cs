@@ -187,13 +187,13 @@ public class TopScore {
         string str = null;
         if (top != null && top.Count > 0)
         {
-            bool f = true;
+            bool first = true;
             for (int i = 0; i < top_num && i < top.Count; i++)
             {
-                if (f)
+                if (first)
                 {
                     str = string.Empty;
-                    f = false;
+                    first = false;
                 }
                 else
                 {

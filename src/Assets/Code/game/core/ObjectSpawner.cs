@@ -8,9 +8,9 @@ namespace Assets.Code.game.core {
         /// matched elsewhere.
         /// </summary>
         public static GameObject InstantinateGameObject(GameObject template, Vector3 position, string name) {
-            GameObject cubeInstance = Instantiate(template, position, Quaternion.identity) as GameObject;
-            cubeInstance.name = name;
-            return cubeInstance;
+            GameObject instance = Instantiate(template, position, Quaternion.identity) as GameObject;
+            instance.name = name;
+            return instance;
         }
 
         public static void DestroyGameObject(GameObject go) {
