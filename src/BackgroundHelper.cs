@@ -16,7 +16,7 @@ public class BackgroundHelper
     /// 4 succeeds.
     /// </summary>
     private const int DECORATION_MAX_NUM_FOR_BG_PART = 4;
-    private const int DECORATION_POSIBILITY_DIVIDER = 4;
+    private const int DECORATION_POSSIBILITY_DIVIDER = 4;
 
     private float background_size = MetaData.GAME_BORDERS.x * 2f;
     private string background_material_path = "Materials/back_gr_2";
@@ -74,7 +74,7 @@ public class BackgroundHelper
     {
         for (int i = 0; i < DECORATION_MAX_NUM_FOR_BG_PART; i++)
         {
-            if (UsefulUtils.roll(DECORATION_POSIBILITY_DIVIDER))
+            if (UsefulUtils.roll(DECORATION_POSSIBILITY_DIVIDER))
             {
                 GameObject decoration_object = decorations.createObjectOfRandomTypeInRandomPointOfArea(
                     -(background_size / 2f),

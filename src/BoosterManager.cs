@@ -210,7 +210,7 @@ public class BoosterManager {
 		if(new_booster == null){
 			// Throws for a type with no template, such as UNKNOWN.
 			GameObject booster_template = booster_templates[type];
-			new_booster = ObjectSpawner.InstantinateGameObject(booster_template, new Vector3(position.x, position.y, 0), booster_template.name);
+			new_booster = ObjectSpawner.InstantiateGameObject(booster_template, new Vector3(position.x, position.y, 0), booster_template.name);
 			active_boosters.Add(new_booster);
 		}
 

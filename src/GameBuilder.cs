@@ -297,7 +297,7 @@ public class GameBuilder
             // Milliseconds since the Unix epoch in UTC. For example, 1.5 seconds after the epoch
             // gives 1500.
             tmp_defeat_timestamp = (long)((DateTime.UtcNow - new DateTime( 1970, 1, 1, 0, 0, 0, DateTimeKind.Utc )).TotalMilliseconds);
-            comitNewHighScore();
+            commitNewHighScore();
         }
         else
         {
@@ -348,7 +348,7 @@ public class GameBuilder
 
     }
 
-    private void comitNewHighScore()
+    private void commitNewHighScore()
     {
         Debug.Log( "Send highscore: " + ball.Score.TotalScore );
 
@@ -591,11 +591,11 @@ public class GameBuilder
                 {
                     AudioHelper.getInstance().play( SOUND.BUTTON );
                     Debug.Log( "SHARE HIGHSCORE" );
-                    Social.ReportScore( tmp_high_score, GameKeys.LEDEARBOARD_ID, (bool success) => {
+                    Social.ReportScore( tmp_high_score, GameKeys.LEADERBOARD_ID, (bool success) => {
                         if(success)
                         {
                             achievements_helper.unlockAchievement( ACHIEVEMENTS.SHARE );
-                            PlayGamesPlatform.Instance.ShowLeaderboardUI( GameKeys.LEDEARBOARD_ID );
+                            PlayGamesPlatform.Instance.ShowLeaderboardUI( GameKeys.LEADERBOARD_ID );
                         }
                     } );
                     
@@ -739,7 +739,7 @@ public class GameBuilder
                 Debug.Log( "TOP" );
                 try
                 {
-                    PlayGamesPlatform.Instance.ShowLeaderboardUI( GameKeys.LEDEARBOARD_ID );
+                    PlayGamesPlatform.Instance.ShowLeaderboardUI( GameKeys.LEADERBOARD_ID );
                 }
                 catch( Exception e )
                 {

@@ -8,5 +8,5 @@ public class GameKeys {
     public const string GAMES_COUNT_KEY = "g_count";
     public const string FONT_SIZES = "font_sizes_done";
 
-    public const string LEDEARBOARD_ID = "LEADERBOARD_ID_PLACEHOLDER";
+    public const string LEADERBOARD_ID = "LEADERBOARD_ID_PLACEHOLDER";
 }

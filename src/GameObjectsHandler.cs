@@ -138,7 +138,7 @@ public abstract class GameObjectsHandler<E> where E : struct
             if (!isCreated)
             {
                 template = templates[type];
-                go = ObjectSpawner.InstantinateGameObject(template, new Vector3(position.x, position.y, 0), template.name);
+                go = ObjectSpawner.InstantiateGameObject(template, new Vector3(position.x, position.y, 0), template.name);
 				// Only spawned objects are registered by instance id. Destroying them on return
 				// relies on this entry.
 				object_types.Add(go.GetInstanceID(), type);
@@ -233,15 +233,15 @@ public abstract class GameObjectsHandler<E> where E : struct
     /// <summary>
     /// Передвигает все активные объекты на определённую величину.
     /// </summary>
-    /// <param name="translate_vactor">вектор трансляции</param>
+    /// <param name="translate_vector">вектор трансляции</param>
     /// <param name="autocheck_remove">автопроверка удаления</param>
-    public void translate(Vector3 translate_vactor, bool autocheck_remove)
+    public void translate(Vector3 translate_vector, bool autocheck_remove)
     {
 		if(active_objects.Count > 0)
 		{
             foreach (GameObject go in active_objects)
             {
-                go.transform.Translate(translate_vactor);
+                go.transform.Translate(translate_vector);
             }
 		}
 		if (autocheck_remove)

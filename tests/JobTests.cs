@@ -310,15 +310,15 @@ public class JobTests {
         }
         int high = TopScore.getInstance().getTop()[0].Value;
         string printed = Game.output(() => Game.tap(3));
-        Assert.Contains(high, PlayGamesPlatform.Instance.scores[GameKeys.LEDEARBOARD_ID]);
+        Assert.Contains(high, PlayGamesPlatform.Instance.scores[GameKeys.LEADERBOARD_ID]);
         Assert.Equal(1, reports(ACHIEVEMENTS.SHARE));
-        Assert.Contains("leaderboard " + GameKeys.LEDEARBOARD_ID + ": 1. local player " + high, printed);
+        Assert.Contains("leaderboard " + GameKeys.LEADERBOARD_ID + ": 1. local player " + high, printed);
     }
 
     [Fact]
     public void j12_top_opens_the_leaderboard_and_review_the_store_page() {
         Game.toMenu();
-        Assert.Contains("[play games] leaderboard " + GameKeys.LEDEARBOARD_ID, Game.output(() => Game.tap(16)));
+        Assert.Contains("[play games] leaderboard " + GameKeys.LEADERBOARD_ID, Game.output(() => Game.tap(16)));
         Assert.Contains("[open url] market://details?id=", Game.output(() => Game.tap(15)));
     }
 

@@ -113,12 +113,12 @@ namespace Assets.Code.util {
 			Vector3[] normals = mesh.normals;
 			Vector2[] uv = mesh.uv;
 			int[] triangles = mesh.triangles;
-			int trianlgle_number = triangles.Length / 3;
+			int triangle_number = triangles.Length / 3;
 			Vector4[] tangents = new Vector4[vertex_count];
 			Vector3[] temp_tangent = new Vector3[vertex_count];
 			Vector3[] temp_binormal = new Vector3[vertex_count];
 			int triangleIndex = 0;
-			for (int i = 0; i < trianlgle_number; ++i) {
+			for (int i = 0; i < triangle_number; ++i) {
 				int i1 = triangles[triangleIndex];
 				int i2 = triangles[triangleIndex + 1];
 				int i3 = triangles[triangleIndex + 2];

@@ -40,10 +40,10 @@ namespace Assets.Code.util {
 		}
 
 		/// <summary>
-		/// True with a chance of 1 in posibilities; roll(1) is always true.
+		/// True with a chance of 1 in possibilities; roll(1) is always true.
 		/// </summary>
-		public static bool roll(int posibilities) {
-			return randomValue(posibilities) == 0;
+		public static bool roll(int possibilities) {
+			return randomValue(possibilities) == 0;
 		}
 			
 		/// <summary>

@@ -7,7 +7,7 @@ namespace Assets.Code.game.core {
         /// Creates the copy with no rotation and renames it, since names such as "plank" are
         /// matched elsewhere.
         /// </summary>
-        public static GameObject InstantinateGameObject(GameObject template, Vector3 position, string name) {
+        public static GameObject InstantiateGameObject(GameObject template, Vector3 position, string name) {
             GameObject instance = Instantiate(template, position, Quaternion.identity) as GameObject;
             instance.name = name;
             return instance;
